@@ -23,7 +23,12 @@ namespace ComServers.Tests
 
         private static dynamic Create(string progId)
         {
-            dynamic server = Activator.CreateInstance(Type.GetType(progId, true));
+            return Activator.CreateInstance(Type.GetType(progId, true));
+        }
+
+        private static dynamic CreateWithValues(string progId)
+        {
+            dynamic server = Create(progId);
             server.BooleanProperty = true;
             server.ByteProperty = (byte)200;
             server.IntegerProperty = (short)-12;
@@ -38,7 +43,7 @@ namespace ComServers.Tests
         [MemberData(nameof(ProgIds))]
         public void PropertiesReadBackWhatIsSet(string progId)
         {
-            dynamic server = Create(progId);
+            dynamic server = CreateWithValues(progId);
             Assert.Equal(true, server.BooleanProperty);
             Assert.Equal((byte)200, server.ByteProperty);
             Assert.Equal((short)-12, server.IntegerProperty);
@@ -53,7 +58,7 @@ namespace ComServers.Tests
         [MemberData(nameof(Servers))]
         public void Method1ShowsEveryValue(string progId, string caption)
         {
-            dynamic server = Create(progId);
+            dynamic server = CreateWithValues(progId);
             string shownCaption, message;
             MessageBoxCatcher.Run(() => server.Method1(), out shownCaption, out message);
             Assert.Equal(caption, shownCaption);
