@@ -54,8 +54,7 @@ namespace COMVisualBasic2008
             this.m_integerproperty = 0;
             this.m_longproperty = 0;
             this.m_singleproperty = 0.0f;
-            // The float literal widens exactly to 0.0 as a double.
-            this.m_doubleproperty = 0.0f;
+            this.m_doubleproperty = 0.0;
             this.m_stringproperty = "";
             this.m_readonlyproperty = "Test";
         }
@@ -132,9 +131,8 @@ namespace COMVisualBasic2008
         public int Method3(short arg)
         {
             MessageBox.Show(arg.ToString(), APPTITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
-            // arg is widened to int before multiplying, so the result stays within -327680..327670
-            // and checked never throws here.
-            return checked(10 * arg);
+            // arg is widened to int before multiplying, so the result stays within -327680..327670.
+            return 10 * arg;
         }
 
     }
