@@ -170,8 +170,7 @@ namespace COMVisualCSharp2008
 
         public void Method2(int arg)
         {
-            string strMsg = arg.ToString();
-            MessageBox.Show(strMsg, APPTITLE, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(arg.ToString(), APPTITLE, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         /// <summary>
@@ -180,8 +179,7 @@ namespace COMVisualCSharp2008
         /// </summary>
         public int Method3(short arg)
         {
-            string strMsg = arg.ToString();
-            MessageBox.Show(strMsg, APPTITLE, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(arg.ToString(), APPTITLE, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             // The short is promoted to int before multiplying, so no short overflow occurs.
             return 10 * arg;
         }
